@@ -149,6 +149,7 @@ public class GamePlayUi : MonoBehaviour
         LevelCompleteImage.gameObject.SetActive(true);
         Time.timeScale = 0;
         AdsManager.instance.ShowThisSceneAds(2);
+        SoundManager.instance.OnLevelComplete();
 
         LeaderBoardSubmit.Instance._SubmitScoreLevelCompleted();
     }
@@ -166,6 +167,7 @@ public class GamePlayUi : MonoBehaviour
 
         Time.timeScale = 0;
         LeaderBoardSubmit.Instance._SubmitScoreLevelFailed();
+        SoundManager.instance.OnLevelFail();
 
         AdsManager.instance.ShowThisSceneAds(2);
 

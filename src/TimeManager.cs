@@ -50,7 +50,7 @@ public class TimeManager : MonoBehaviour
         }
         if (Seconds < 10)
         {
-            gp_ui.TimerText.text = "0" + Minute + " : 0" + Seconds.ToString("F0");
+            gp_ui.TimerText.text = "0" + Minute + " : " + System.Math.Max(Seconds, 0).ToString("00");
         }
         else
         { gp_ui.TimerText.text = "0" + Minute + " : " + Seconds.ToString("F0"); }
