@@ -3,12 +3,8 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
-/// <summary>
-/// Does the engine's part: builds each scene's objects as the scene files would hold them, runs
-/// frames and takes the commands of README.md from standard input.
-/// </summary>
+// Does the engine's part: builds the scenes' objects, runs frames and takes README.md's commands.
 public static class Host
 {
     static void Main()
@@ -28,7 +24,6 @@ public static class Host
         Engine.Scenes["MainMenu"] = MainMenu;
         Engine.Scenes["GamePlay"] = GamePlay;
         Engine.Objects.Clear();
-        Engine.NextScene = null;
         Time.timeScale = 1;
         Engine.Load("SplashScene");
     }
@@ -49,7 +44,7 @@ public static class Host
         services.AddComponent<PluginManager>();
         services.AddComponent<IAPManager>().nonConsumableProduct = new[] { "noads" };
         services.AddComponent<LeaderBoardSubmit>();
-        Object.DontDestroyOnLoad(services);
+        GameObject.DontDestroyOnLoad(services);
     }
 
     public static void MainMenu()
@@ -110,7 +105,7 @@ public static class Host
         string[] words = line.Split(' ', 3);
         GameObject a = GameObject.Find(words.ElementAtOrDefault(1) ?? "");
         Collider b = GameObject.Find(words.ElementAtOrDefault(2) ?? "")?.GetComponent<Collider>();
-        MonoBehaviour button = Engine.Live().SelectMany(o => o.components).OfType<MonoBehaviour>()
+        MonoBehaviour button = Engine.Live().Where(o => !o.kept).SelectMany(o => o.components).OfType<MonoBehaviour>()
             .FirstOrDefault(m => m.GetType().GetMethod(line, Type.EmptyTypes)?.DeclaringType == m.GetType());
         if (words[0] == "wait" && float.TryParse(words.ElementAtOrDefault(1), CultureInfo.InvariantCulture, out float seconds))
         {
@@ -137,7 +132,7 @@ public static class Host
     {
         string status = "[" + Application.loadedLevelName + "] timeScale " + Time.timeScale + " screens: "
             + string.Join(", ", Engine.Live().Where(o => o.GetComponent<Image>() != null).Select(o => o.name));
-        GamePlayUi ui = Object.FindObjectOfType<GamePlayUi>();
+        GamePlayUi ui = GameObject.FindObjectOfType<GamePlayUi>();
         if (ui != null)
         {
             InputControl input = ui.playerObj.GetComponent<InputControl>();

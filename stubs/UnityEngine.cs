@@ -18,6 +18,7 @@ namespace UnityEngine
 
         public static void Load(string scene)
         {
+            NextScene = null;
             Objects.RemoveAll(o => !o.kept);
             Application.loadedLevelName = scene;
             Scenes[scene]();
@@ -42,11 +43,9 @@ namespace UnityEngine
             live.ForEach(o => o.Tick());
             Objects.RemoveAll(Dead.Contains);
             Dead.Clear();
-            string scene = NextScene;
-            NextScene = null;
-            if (scene != null)
+            if (NextScene != null)
             {
-                Load(scene);
+                Load(NextScene);
             }
         }
 
@@ -69,10 +68,6 @@ namespace UnityEngine
             {
                 Component k = c.Copy();
                 k.gameObject = copy;
-                if (k is MonoBehaviour m)
-                {
-                    m.awake = m.started = false;
-                }
                 copy.components.Add(k);
             }
             copy.SetActive(copy.activeSelf);
