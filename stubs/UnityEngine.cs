@@ -157,7 +157,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public override string name => gameObject.name;
-        public Transform transform => gameObject.transform;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
