@@ -125,6 +125,7 @@ public class GamePlayUi : MonoBehaviour
     {
         SoundManager.instance.OnButtonPressedSound();
         loadingImage.gameObject.SetActive(true);
+        Time.timeScale = 1;
         SceneManager.LoadScene("MainMenu");
     }
     public void OkPressed()
