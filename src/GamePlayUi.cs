@@ -26,7 +26,7 @@ public class GamePlayUi : MonoBehaviour
     /// Starts true and flips on the first death seen in Update, so LevelFailed is scheduled only
     /// once from here.
     /// </summary>
-    bool isDead = true;
+    bool isAlive = true;
     InputControl InputComponent;
 
     public GameObject playerObj;
@@ -48,8 +48,7 @@ public class GamePlayUi : MonoBehaviour
         GameObject.Find("HealthText2").GetComponent<GUIText>().enabled = false;
         // Integer Random.Range excludes the upper bound, so any index is valid; an empty
         // PlayerSpawnPoints array throws.
-        int ia = Random.Range(0, PlayerSpawnPoints.Length);
-        playerObj.transform.position = PlayerSpawnPoints[ia].transform.position;
+        playerObj.transform.position = PlayerSpawnPoints[Random.Range(0, PlayerSpawnPoints.Length)].transform.position;
         // Play stays frozen until OkPressed dismisses the objective screen.
         Time.timeScale = 0;
 
@@ -64,9 +63,9 @@ public class GamePlayUi : MonoBehaviour
     }
     void Update()
     {
-        if (playerObj.GetComponent<FPSPlayer>().hitPoints <= 0 && isDead)
+        if (playerObj.GetComponent<FPSPlayer>().hitPoints <= 0 && isAlive)
         {
-            isDead = false;
+            isAlive = false;
             LevelFailed();
         }
     }
