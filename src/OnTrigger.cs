@@ -57,10 +57,10 @@ public class OnTrigger : MonoBehaviour
             // The touching object is replaced by a fresh copy of InstantiateGameObject, and enemy1
             // is repointed to that copy.
             col.gameObject.SetActive(false);
-            GameObject Go = Instantiate((gpui.InstantiateGameObject), col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
+            GameObject Go = Instantiate(gpui.InstantiateGameObject, col.gameObject.transform.position, col.gameObject.transform.rotation) as GameObject;
             Go.SetActive(true);
             Go.GetComponent<AI>().AnimationComponent.CrossFade("walk");
-            gpui.enemy1 = Go.gameObject;
+            gpui.enemy1 = Go;
         }
     }
 

@@ -84,7 +84,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool activeSelf = true, kept;
         public Transform transform;
-        public GameObject gameObject => this;
         public List<Component> components = new List<Component>();
         List<IEnumerator> routines = new List<IEnumerator>();
 
