@@ -29,7 +29,7 @@ public class TimeManager : MonoBehaviour
         // Scaled deltaTime stops the countdown while paused or on the objective screen.
         Seconds = Seconds - Time.deltaTime;
         // Rolls over to 59, not 60: Minute 1, Seconds 59 lasts about 118 s.
-        if (Seconds <= 0f & Minute > 0)
+        if (Seconds <= 0f && Minute > 0)
         {
             Minute -= 1;
             Seconds = 59;
